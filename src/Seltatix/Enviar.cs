@@ -29,7 +29,7 @@ namespace Seltatix
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
                 byte[] destinationArray = new byte[10025];
-                stream.Read(destinationArray, 0, client.ReceiveBufferSize);
+                stream.Read(destinationArray, 0, destinationArray.Length);
                 str = Encoding.ASCII.GetString(destinationArray);
                 str = str.Replace("\0", "");
                 stream.Close();
@@ -63,7 +63,7 @@ namespace Seltatix
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
                 byte[] destinationArray = new byte[10025];
-                stream.Read(destinationArray, 0, client.ReceiveBufferSize);
+                stream.Read(destinationArray, 0, destinationArray.Length);
                 str = Encoding.ASCII.GetString(destinationArray);
                 stream.Close();
                 client.Close();
@@ -138,7 +138,7 @@ namespace Seltatix
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
                 byte[] destinationArray = new byte[10025];
-                stream.Read(destinationArray, 0, client.ReceiveBufferSize);
+                stream.Read(destinationArray, 0, destinationArray.Length);
                 str = Encoding.ASCII.GetString(destinationArray);
                 str = str.Replace("\0", "");
                 stream.Close();

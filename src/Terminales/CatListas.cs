@@ -143,7 +143,8 @@ namespace Terminales
             int ex = 0;
 
             string tabla = Regex.Replace(tipo ?? "", "[^A-Za-z0-9_]", "");
-            string command = "select des_lista from tbl_cel_" + tabla + " where des_lista=@lista";
+            tabla = tabla.Equals("Celulares") ? "tbl_cel_celulares" : tabla.Equals("Tarjetas") ? "tbl_tar_tarjetas" : "tbl_pre_prefijos";
+            string command = "select des_lista from " + tabla + " where des_lista=@lista";
             MySqlConnection conn = new MySqlConnection(connstr);
             
             MySqlCommand comm = new MySqlCommand(command, conn);

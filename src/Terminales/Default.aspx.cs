@@ -36,9 +36,13 @@ namespace Terminales
                 {
                     base.Response.Redirect("./Menu.aspx");
                 }
-                else
+                else if (app == 2)
                 {
                     base.Response.Redirect("./Menu2.aspx");
+                }
+                else
+                {
+                    base.Response.Redirect("./Menu3.aspx");
                 }
             }
             else

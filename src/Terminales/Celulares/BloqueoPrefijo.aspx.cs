@@ -20,7 +20,7 @@ namespace Terminales.Celulares
             {
                 if (Session["ROL"].ToString().Equals("3"))
                 {
-                    Response.Redirect("./Menu.aspx");
+                    Response.Redirect("../Menu.aspx");
                 }
 
 

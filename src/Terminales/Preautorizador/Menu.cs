@@ -8,7 +8,7 @@ using OboutInc.EasyMenu_Pro;
 
 namespace Preautorizador
 {
-    public class Menu
+    public class Menu : System.Web.UI.UserControl
     {
         protected OboutInc.EasyMenu_Pro.EasyMenu EasymenuMain;
         protected OboutInc.EasyMenu_Pro.MenuItem item1;

@@ -6,8 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Base24;
-using Tandem;
 using Seltatix;
 using Catalogos;
 

@@ -28,7 +28,7 @@ namespace Preautorizador
 
 
             Seguridad Conexion = new Seguridad();
-            DataTable dt = Conexion.CargaUsuarios(2);
+            DataTable dt = Conexion.CargaUsuarios(3);
             if (!Page.IsPostBack)
             {
                 ddlUsuarios.DataSource = dt;

@@ -5,7 +5,7 @@ namespace Preautorizador
         protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
         protected global::System.Web.UI.HtmlControls.HtmlForm form1;
         protected global::System.Web.UI.WebControls.Label lblUsuario;
-        protected global::Menu Menu1;
+        protected global::Preautorizador.Menu Menu1;
         protected global::System.Web.UI.WebControls.Calendar Calendar1;
         protected global::System.Web.UI.WebControls.Calendar Calendar2;
         protected global::System.Web.UI.WebControls.DropDownList ddlConsulta;
