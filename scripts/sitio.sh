@@ -41,7 +41,7 @@ pid $RUN/nginx.pid;
 error_log $RUN/logs/nginx-error.log;
 events {}
 http {
-  access_log off;
+  access_log off; charset utf-8;
   client_body_temp_path $RUN/nginx/body; fastcgi_temp_path $RUN/nginx/fastcgi;
   proxy_temp_path $RUN/nginx/proxy; uwsgi_temp_path $RUN/nginx/uwsgi; scgi_temp_path $RUN/nginx/scgi;
   server {
