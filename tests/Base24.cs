@@ -41,8 +41,8 @@ public static class Base24
         finally
         {
             servidor.Stop();
-            var p = Process.Start(new ProcessStartInfo("dotnet", new[] { Path.Combine(Run, "base24/Base24.dll"), WebConfig, Path.Combine(Raiz, "stubs/Base24/terminales.txt") }) { RedirectStandardOutput = true });
-            File.WriteAllText(pid, p.Id.ToString());
+            Process.Start("setsid", new[] { "sh", "-c", "dotnet \"$0\" \"$1\" \"$2\" >>\"$3\" 2>&1 & echo $! >\"$4\"",
+                Path.Combine(Run, "base24/Base24.dll"), WebConfig, Path.Combine(Raiz, "stubs/Base24/terminales.txt"), Path.Combine(Run, "logs/base24.log"), pid }).WaitForExit();
             for (int i = 0; i < 50 && !Escucha(); i++)
                 Thread.Sleep(200);
         }

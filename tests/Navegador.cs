@@ -89,6 +89,13 @@ public class Navegador
         return Regex.Matches(lista, "value=\"([^\"]*)\"").Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
     }
 
+    // El valor de la opción de una lista que muestra 'texto'.
+    public string Valor(string id, string texto)
+    {
+        var lista = Regex.Match(Html, "<select[^>]*id=\"" + id + "\".*?</select>", RegexOptions.Singleline).Value;
+        return WebUtility.HtmlDecode(Regex.Match(lista, "value=\"([^\"]*)\">" + Regex.Escape(texto) + "<").Groups[1].Value);
+    }
+
     public string Elegido(string id)
     {
         var lista = Regex.Match(Html, "<select[^>]*id=\"" + id + "\".*?</select>", RegexOptions.Singleline).Value;
