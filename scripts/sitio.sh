@@ -77,7 +77,10 @@ case "${1:-}" in
         stop; rm -rf "$RUN"
         trap stop EXIT
         start
-        dotnet test "$ROOT/tests/Tests.csproj" -nologo
+        estado=0
+        SITIO_RUN="$RUN" dotnet test "$ROOT/tests/Tests.csproj" -nologo | tee "$RUN/logs/tests.log" || estado=$?
+        sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\), Skipped: *\([0-9]*\).*/\2 passed, \1 failed, \3 skipped/p' "$RUN/logs/tests.log"
+        exit $estado
         ;;
     *) echo "Uso: $0 start | stop | test"; exit 2 ;;
 esac

@@ -17,13 +17,13 @@ public static class Base24
         return int.Parse(Regex.Match(File.ReadAllText(WebConfig), "key=\"" + clave + "\" value=\"(\\d+)\"").Groups[1].Value);
     }
 
-    // Detiene el stand-in, responde 'respuesta' a la siguiente llamada en portTandem mientras corre 'accion', y lo vuelve a arrancar.
-    public static void ConRechazo(string respuesta, Action accion)
+    // Detiene el stand-in, responde 'respuesta' a la siguiente llamada en el puerto 'clave' mientras corre 'accion', y lo vuelve a arrancar.
+    public static void ConRechazo(string clave, string respuesta, Action accion)
     {
         var pid = Path.Combine(Run, "base24.pid");
         Process.GetProcessById(int.Parse(File.ReadAllText(pid).Trim())).Kill();
         Thread.Sleep(500);
-        var servidor = new TcpListener(IPAddress.Loopback, Puerto("portTandem"));
+        var servidor = new TcpListener(IPAddress.Loopback, Puerto(clave));
         servidor.Start();
         var atender = Task.Run(() =>
         {

@@ -49,7 +49,7 @@ public class TerminalesTests
     {
         var n = new Navegador().Login(1).Get("ActualizarTerm.aspx");
         n.Post(new(Consulta("10000001")) { ["btnConsultar"] = "Consultar" });
-        Base24.ConRechazo("<MESSAGE RESP_CDE=\"05\"/>", () =>
+        Base24.ConRechazo("portTandem", "<MESSAGE RESP_CDE=\"05\"/>", () =>
             n.Post(new(Consulta("10000001")) { ["ddlTerminalName"] = "01", ["btnModificar"] = "Modificar" }));
         Assert.EndsWith("/Error.aspx", n.Url);
         Assert.Contains("Respuesta del Tandem: &lt;MESSAGE RESP_CDE=&quot;05&quot;/&gt;", n.Html);
