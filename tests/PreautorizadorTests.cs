@@ -47,6 +47,19 @@ public class PreautorizadorTests
     }
 
     [Fact]
+    public void GruposDeDistintoTipoConElMismoNombreSonDistintos()
+    {
+        var n = new Navegador().Login(3);
+        string grupo = Navegador.Unico("G");
+        foreach (var (pagina, campo) in new[] { ("GruposAfiliaciones.aspx", "txtAfiliacion"), ("GrupoServiceCode.aspx", "txtSC") })
+        {
+            n.Get("Preautorizador/" + pagina).Post(new() { ["txtGrupo"] = grupo, ["btnAlta"] = "Crear grupo" });
+            n.Post(new() { ["ddlGrupo"] = grupo, [campo] = "201", ["Button1"] = "Agregar al grupo" });
+            Assert.Contains("se agrego con exito", n.Texto("lblResultado"));
+        }
+    }
+
+    [Fact]
     public void ElGiroMuestraSuDescripcion()
     {
         var n = new Navegador().Login(3).Get("Preautorizador/GruposGiros.aspx");
