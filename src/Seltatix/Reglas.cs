@@ -268,38 +268,22 @@ namespace Seltatix
 
         public String ReglaTarjetaIndividual(String idregla, String tarjeta, String montoTrans, String monto, String mmi, String acumuladoD, String acumuladoS, String acumuladoQ, String acumuladoM, String transD, String transS, String transQ, String transM, String giro, String afiliacion, String grupoGiros, String grupoAfiliaciones, String modo, String grupoModos, String horai, String horaf, String ip, String blacklist, String usuario, String code, String grupoCode, String pais, String grupoPais, String estado, String grupoEstado)
         {
-            string regla = Encabezado("Add", usuario);
-            regla += "<Profile Val=\"" + tarjeta + "\">";
-            regla += Condiciones(idregla, montoTrans, monto, mmi, acumuladoD, acumuladoS, acumuladoQ, acumuladoM, transD, transS, transQ, transM, giro, afiliacion, grupoGiros, grupoAfiliaciones, modo, grupoModos, horai, horaf, ip, blacklist, code, grupoCode, pais, grupoPais, estado, grupoEstado);
-            regla += "</Profile></Message></Heading>";
-            return regla;
+            return ReglaPerfil("Add", tarjeta, usuario, Condiciones(idregla, montoTrans, monto, mmi, acumuladoD, acumuladoS, acumuladoQ, acumuladoM, transD, transS, transQ, transM, giro, afiliacion, grupoGiros, grupoAfiliaciones, modo, grupoModos, horai, horaf, ip, blacklist, code, grupoCode, pais, grupoPais, estado, grupoEstado));
         }
 
         public String ReglaPrefijo(String idregla, String prefijo, String montoTrans, String monto, String mmi, String acumuladoD, String acumuladoS, String acumuladoQ, String acumuladoM, String transD, String transS, String transQ, String transM, String giro, String afiliacion, String grupoGiros, String grupoAfiliaciones, String modo, String grupoModos, String horai, String horaf, String bloqueo, String estadoBloqueo, String usuario, String code, String grupoCode, String pais, String grupoPais, String estado, String grupoEstado)
         {
-            string regla = Encabezado("Add", usuario);
-            regla += "<Profile Val=\"PRE_" + prefijo + "\">";
-            regla += Condiciones(idregla, montoTrans, monto, mmi, acumuladoD, acumuladoS, acumuladoQ, acumuladoM, transD, transS, transQ, transM, giro, afiliacion, grupoGiros, grupoAfiliaciones, modo, grupoModos, horai, horaf, bloqueo, estadoBloqueo, code, grupoCode, pais, grupoPais, estado, grupoEstado);
-            regla += "</Profile></Message></Heading>";
-            return regla;
+            return ReglaPerfil("Add", "PRE_" + prefijo, usuario, Condiciones(idregla, montoTrans, monto, mmi, acumuladoD, acumuladoS, acumuladoQ, acumuladoM, transD, transS, transQ, transM, giro, afiliacion, grupoGiros, grupoAfiliaciones, modo, grupoModos, horai, horaf, bloqueo, estadoBloqueo, code, grupoCode, pais, grupoPais, estado, grupoEstado));
         }
 
         public String ReglaEliminarTarjetaIndividual(String idregla, String tarjeta, String usuario)
         {
-            string regla = Encabezado("Delete", usuario);
-            regla += "<Profile Val=\"" + tarjeta + "\">";
-            regla += "<Rule Val=\"" + idregla.PadLeft(4, '0') + "\"></Rule>";
-            regla += "</Profile></Message></Heading>";
-            return regla;
+            return ReglaPerfil("Delete", tarjeta, usuario, "<Rule Val=\"" + idregla.PadLeft(4, '0') + "\"></Rule>");
         }
 
         public String ReglaEliminarPrefijo(String idregla, String prefijo, String usuario)
         {
-            string regla = Encabezado("Delete", usuario);
-            regla += "<Profile Val=\"PRE_" + prefijo + "\">";
-            regla += "<Rule Val=\"" + idregla.PadLeft(4, '0') + "\"></Rule>";
-            regla += "</Profile></Message></Heading>";
-            return regla;
+            return ReglaPerfil("Delete", "PRE_" + prefijo, usuario, "<Rule Val=\"" + idregla.PadLeft(4, '0') + "\"></Rule>");
         }
 
         private String ReglaGrupo(String accion, String grupo, String item, String usuario)
@@ -315,7 +299,7 @@ namespace Seltatix
             return regla;
         }
 
-        private String Encabezado(String accion, String usuario)
+        private String ReglaPerfil(String accion, String perfil, String usuario, String reglas)
         {
             string regla = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>";
             regla += "<Heading>";
@@ -323,6 +307,9 @@ namespace Seltatix
             regla += "<App Val=\"PACR\"/>";
             regla += "<Prod_ID Val=\"01\"/>";
             regla += "<FIID Val=\"LIVP\" />";
+            regla += "<Profile Val=\"" + perfil + "\">";
+            regla += reglas;
+            regla += "</Profile></Message></Heading>";
             return regla;
         }
 
