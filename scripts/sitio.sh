@@ -64,7 +64,6 @@ stop() {
         [ -f "$RUN/$p.pid" ] && kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true
         rm -f "$RUN/$p.pid"
     done
-    pkill -f "mono-fastcgi|fastcgi-mono-server4" 2>/dev/null || true
     sleep 1
 }
 

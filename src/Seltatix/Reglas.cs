@@ -206,7 +206,7 @@ namespace Seltatix
             }
             return regla;
         }
-            public String ReglaAltaGiro(String grupo, String giro, String usuario)
+        public String ReglaAltaGiro(String grupo, String giro, String usuario)
         {
             return ReglaGrupo("Add", "GIR_" + grupo, giro, usuario);
         }
