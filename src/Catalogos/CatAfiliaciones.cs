@@ -83,24 +83,26 @@ namespace Catalogos
 
         private string CalcularFecha()
         {
-            string mes = System.DateTime.Now.Month.ToString();
+            System.DateTime ahora = System.DateTime.Now;
+            string mes = ahora.Month.ToString();
             if (mes.Length == 1)
                 mes = "0" + mes;
-            string dia = System.DateTime.Now.Day.ToString();
+            string dia = ahora.Day.ToString();
             if (dia.Length == 1)
                 dia = "0" + dia;
-            string fecha = System.DateTime.Now.Year.ToString() + mes + dia;
+            string fecha = ahora.Year.ToString() + mes + dia;
             return fecha;
         }
         public string CalcularHora()
         {
-            string hora = System.DateTime.Now.Hour.ToString();
+            System.DateTime ahora = System.DateTime.Now;
+            string hora = ahora.Hour.ToString();
             if (hora.Length == 1)
                 hora = "0" + hora;
-            string minutos = System.DateTime.Now.Minute.ToString();
+            string minutos = ahora.Minute.ToString();
             if (minutos.Length == 1)
                 minutos = "0" + minutos;
-            string segundos = System.DateTime.Now.Second.ToString();
+            string segundos = ahora.Second.ToString();
             if (segundos.Length == 1)
                 segundos = "0" + segundos;
             return hora + minutos + segundos;
@@ -136,7 +138,7 @@ namespace Catalogos
             }
             finally
             {
-                cnn.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         public void EliminarCuenta(string cuenta)
@@ -160,7 +162,7 @@ namespace Catalogos
             }
             finally
             {
-                cnn.Close();
+                if (cnn != null) cnn.Close();
             }
         }
 
@@ -185,7 +187,7 @@ namespace Catalogos
             }
             finally
             {
-                cnn.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         public void AltaAfiliacion(string grupo,string afiliacion)
@@ -210,7 +212,7 @@ namespace Catalogos
             }
             finally
             {
-                cnn.Close();
+                if (cnn != null) cnn.Close();
             }
         }
         public void BajaAfiliacion(string grupo, string afiliacion) {
@@ -234,7 +236,7 @@ namespace Catalogos
             }
             finally
             {
-                cnn.Close();
+                if (cnn != null) cnn.Close();
             }
         }
 
@@ -262,7 +264,7 @@ namespace Catalogos
             }
             finally
             {
-                cnn.Close();
+                if (cnn != null) cnn.Close();
 
             }
             return afiliaciones;
@@ -287,7 +289,7 @@ namespace Catalogos
             }
             finally
             {
-                cnn.Close();
+                if (cnn != null) cnn.Close();
             }
         }
     }

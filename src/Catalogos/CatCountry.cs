@@ -135,25 +135,27 @@ namespace Catalogos
 
         private String CalcularFecha()
         {
-            String mes = DateTime.Now.Month.ToString();
+            DateTime ahora = DateTime.Now;
+            String mes = ahora.Month.ToString();
             if (mes.Length == 1)
                 mes = "0" + mes;
-            String dia = DateTime.Now.Day.ToString();
+            String dia = ahora.Day.ToString();
             if (dia.Length == 1)
                 dia = "0" + dia;
-            String fecha = DateTime.Now.Year + mes + dia;
+            String fecha = ahora.Year + mes + dia;
             return fecha;
         }
 
         public String CalcularHora()
         {
-            String hora = DateTime.Now.Hour.ToString();
+            DateTime ahora = DateTime.Now;
+            String hora = ahora.Hour.ToString();
             if (hora.Length == 1)
                 hora = "0" + hora;
-            String min = DateTime.Now.Minute.ToString();
+            String min = ahora.Minute.ToString();
             if (min.Length == 1)
                 min = "0" + min;
-            String seg = DateTime.Now.Second.ToString();
+            String seg = ahora.Second.ToString();
             if (seg.Length == 1)
                 seg = "0" + seg;
             String tiempo = hora + min + seg;
@@ -179,7 +181,7 @@ namespace Catalogos
             }
             finally
             {
-                connection.Close();
+                if (connection != null) connection.Close();
             }
         }
 
@@ -203,7 +205,7 @@ namespace Catalogos
             }
             finally
             {
-               connection.Close();
+               if (connection != null) connection.Close();
             }
         }
 
@@ -228,7 +230,7 @@ namespace Catalogos
             }
             finally
             {
-                connection.Close();
+                if (connection != null) connection.Close();
             }
         }
 
@@ -256,7 +258,7 @@ namespace Catalogos
             }
             finally
             {
-                connection.Close();
+                if (connection != null) connection.Close();
             }
             return existe;
         }
@@ -280,7 +282,7 @@ namespace Catalogos
             }
             finally
             {
-                connection.Close();
+                if (connection != null) connection.Close();
             }
         }
     }

@@ -129,25 +129,27 @@ namespace Catalogos
 
         private String CalcularFecha()
         {
-            String mes = DateTime.Now.Month.ToString();
+            DateTime ahora = DateTime.Now;
+            String mes = ahora.Month.ToString();
             if (mes.Length == 1)
                 mes = "0" + mes;
-            String dia = DateTime.Now.Day.ToString();
+            String dia = ahora.Day.ToString();
             if (dia.Length == 1)
                 dia = "0" + dia;
-            String fecha = DateTime.Now.Year + mes + dia;
+            String fecha = ahora.Year + mes + dia;
             return fecha;
         }
 
         public String CalcularHora()
         {
-            String hora = DateTime.Now.Hour.ToString();
+            DateTime ahora = DateTime.Now;
+            String hora = ahora.Hour.ToString();
             if (hora.Length == 1)
                 hora = "0" + hora;
-            String min = DateTime.Now.Minute.ToString();
+            String min = ahora.Minute.ToString();
             if (min.Length == 1)
                 min = "0" + min;
-            String seg = DateTime.Now.Second.ToString();
+            String seg = ahora.Second.ToString();
             if (seg.Length == 1)
                 seg = "0" + seg;
             String tiempo = hora + min + seg;
@@ -173,7 +175,7 @@ namespace Catalogos
             }
             finally
             {
-                connection.Close();
+                if (connection != null) connection.Close();
             }
         }
 
@@ -197,7 +199,7 @@ namespace Catalogos
             }
             finally
             {
-               connection.Close();
+               if (connection != null) connection.Close();
             }
         }
 
@@ -222,7 +224,7 @@ namespace Catalogos
             }
             finally
             {
-                connection.Close();
+                if (connection != null) connection.Close();
             }
         }
 
@@ -249,7 +251,7 @@ namespace Catalogos
             }
             finally
             {
-                connection.Close();
+                if (connection != null) connection.Close();
             }
             return existe;
         }
@@ -273,7 +275,7 @@ namespace Catalogos
             }
             finally
             {
-                connection.Close();
+                if (connection != null) connection.Close();
             }
         }
     }

@@ -211,15 +211,16 @@ namespace Catalogos
 
         private string CalcularFecha()
         {
-            string sMes = System.DateTime.Now.Month.ToString();
+            System.DateTime ahora = System.DateTime.Now;
+            string sMes = ahora.Month.ToString();
             if (sMes.Length == 1)
                 sMes = "0" + sMes;
 
-            string sDia = System.DateTime.Now.Day.ToString();
+            string sDia = ahora.Day.ToString();
             if (sDia.Length == 1)
                 sDia = "0" + sDia;
 
-            return System.DateTime.Now.Year.ToString() + sMes + sDia;
+            return ahora.Year.ToString() + sMes + sDia;
         }
 
         public string CalcularHora()

@@ -147,30 +147,32 @@ namespace Catalogos
 
         private string CalcularFecha()
         {
-            string sMes = System.DateTime.Now.Month.ToString();
+            System.DateTime ahora = System.DateTime.Now;
+            string sMes = ahora.Month.ToString();
             if (sMes.Length == 1)
                 sMes = "0" + sMes;
 
-            string sDia = System.DateTime.Now.Day.ToString();
+            string sDia = ahora.Day.ToString();
             if (sDia.Length == 1)
                 sDia = "0" + sDia;
 
-            string sFecha = System.DateTime.Now.Year.ToString() + sMes + sDia;
+            string sFecha = ahora.Year.ToString() + sMes + sDia;
             return sFecha;
 
         }
 
         public string CalcularHora()
         {
-            string shora = System.DateTime.Now.Hour.ToString();
+            System.DateTime ahora = System.DateTime.Now;
+            string shora = ahora.Hour.ToString();
             if (shora.Length == 1)
                 shora = "0" + shora;
 
-            string sminuto = System.DateTime.Now.Minute.ToString();
+            string sminuto = ahora.Minute.ToString();
             if (sminuto.Length == 1)
                 sminuto = "0" + sminuto;
 
-            string ssegundo = System.DateTime.Now.Second.ToString();
+            string ssegundo = ahora.Second.ToString();
             if (ssegundo.Length == 1)
                 ssegundo = "0" + ssegundo;
 
@@ -212,7 +214,7 @@ namespace Catalogos
             }
             finally
             {
-                myConn.Close();
+                if (myConn != null) myConn.Close();
             }
         }
 
@@ -236,7 +238,7 @@ namespace Catalogos
             }
             finally
             {
-                myConn.Close();
+                if (myConn != null) myConn.Close();
             }
 
         }
@@ -261,7 +263,7 @@ namespace Catalogos
             }
             finally
             {
-                myConn.Close();
+                if (myConn != null) myConn.Close();
             }
 
         }
@@ -286,7 +288,7 @@ namespace Catalogos
             }
             finally
             {
-                myConn.Close();
+                if (myConn != null) myConn.Close();
             }
 
         }
@@ -312,7 +314,7 @@ namespace Catalogos
             }
             finally
             {
-                myConn.Close();
+                if (myConn != null) myConn.Close();
             }
 
         }
@@ -342,7 +344,7 @@ namespace Catalogos
             }
             finally
             {
-                myConn.Close();
+                if (myConn != null) myConn.Close();
             }
             return existe;
         }
@@ -367,7 +369,7 @@ namespace Catalogos
             }
             finally
             {
-                myConn.Close();
+                if (myConn != null) myConn.Close();
             }
 
         }

@@ -161,18 +161,19 @@ namespace Catalogos
 
         private string CalcularFecha()
         {
+            System.DateTime ahora = System.DateTime.Now;
             //Sacamos la fecha del sistema
-            string mesc = System.DateTime.Now.Month.ToString();
+            string mesc = ahora.Month.ToString();
 
             if (mesc.Length == 1)
                 mesc = "0" + mesc;
 
-            string diac = System.DateTime.Now.Day.ToString();
+            string diac = ahora.Day.ToString();
 
             if (diac.Length == 1)
                 diac = "0" + diac;
 
-            string fecha = System.DateTime.Now.Year.ToString() + mesc + diac;
+            string fecha = ahora.Year.ToString() + mesc + diac;
 
             return fecha;
 
@@ -180,18 +181,19 @@ namespace Catalogos
 
         public string CalcularHora()
         {
+            System.DateTime ahora = System.DateTime.Now;
             //Sacamos la Hora del sistema
-            string hora = System.DateTime.Now.Hour.ToString();
+            string hora = ahora.Hour.ToString();
 
             if (hora.Length == 1)
                 hora = "0" + hora;
 
-            string minuto = System.DateTime.Now.Minute.ToString();
+            string minuto = ahora.Minute.ToString();
 
             if (minuto.Length == 1)
                 minuto = "0" + minuto;
 
-            string segundo = System.DateTime.Now.Second.ToString();
+            string segundo = ahora.Second.ToString();
 
             if (segundo.Length == 1)
                 segundo = "0" + segundo;
@@ -234,7 +236,7 @@ namespace Catalogos
             }
             finally
             {
-                conn.Close();
+                if (conn != null) conn.Close();
             }
 
         }
@@ -261,7 +263,7 @@ namespace Catalogos
             }
             finally
             {
-                conn.Close();
+                if (conn != null) conn.Close();
             }
 
         }
@@ -286,7 +288,7 @@ namespace Catalogos
             }
             finally
             {
-                conn.Close();
+                if (conn != null) conn.Close();
             }
 
 
@@ -313,7 +315,7 @@ namespace Catalogos
             }
             finally
             {
-                conn.Close();
+                if (conn != null) conn.Close();
             }
         }
 
@@ -338,7 +340,7 @@ namespace Catalogos
             }
             finally
             {
-                conn.Close();
+                if (conn != null) conn.Close();
             }
         }
 
@@ -371,7 +373,7 @@ namespace Catalogos
             }
             finally
             {
-                conn.Close();
+                if (conn != null) conn.Close();
             }
 
             return existe;
@@ -396,7 +398,7 @@ namespace Catalogos
             }
             finally
             {
-                conn.Close();
+                if (conn != null) conn.Close();
             }
         }
         

@@ -21,7 +21,7 @@ namespace Catalogos
             prra.ColumnName = "Lista";
             dt.Columns.Add(prra);
             string strQuery;
-            strQuery = "select des_sc,des_descripcion from tbl_pre_sc order by des_descripcion";
+            strQuery = "select des_sc,des_descripcion from tbl_pre_sc where des_sc is not null order by des_descripcion";
 
             MySqlConnection objConnection = new MySqlConnection(sConnectionString);
             MySqlCommand objCommand = new MySqlCommand(strQuery, objConnection);
@@ -132,26 +132,28 @@ namespace Catalogos
         }
         private string CalcularFecha()
         {
+            DateTime ahora = DateTime.Now;
             string mes, dia, fecha;
-            mes = DateTime.Now.Month.ToString();
+            mes = ahora.Month.ToString();
             if (mes.Length == 1)
                 mes = "0" + mes;
-            dia = DateTime.Now.Day.ToString();
+            dia = ahora.Day.ToString();
             if (dia.Length == 1)
                 dia = "0" + dia;
-            fecha = DateTime.Now.Year.ToString() + mes + dia;
+            fecha = ahora.Year.ToString() + mes + dia;
             return fecha;
         }
         public string CalcularHora()
         {
+            DateTime ahora = DateTime.Now;
             string hora, minuto, segundo;
-            hora = DateTime.Now.Hour.ToString();
+            hora = ahora.Hour.ToString();
             if (hora.Length == 1)
                 hora = "0" + hora;
-            minuto = DateTime.Now.Minute.ToString();
+            minuto = ahora.Minute.ToString();
             if (minuto.Length == 1)
                 minuto = "0" + minuto;
-            segundo = DateTime.Now.Second.ToString();
+            segundo = ahora.Second.ToString();
             if (segundo.Length == 1)
                 segundo = "0" + segundo;
             return hora + minuto + segundo;
@@ -177,7 +179,7 @@ namespace Catalogos
             }
             finally
             {
-                objConnection.Close();
+                if (objConnection != null) objConnection.Close();
             }
         }
         public void AltaSC(string grupo,string sc)
@@ -202,7 +204,7 @@ namespace Catalogos
             }
             finally
             {
-                objConnection.Close();
+                if (objConnection != null) objConnection.Close();
             }
         }
         public void BajaSC(string grupo, string sc)
@@ -227,7 +229,7 @@ namespace Catalogos
             }
             finally
             {
-                objConnection.Close();
+                if (objConnection != null) objConnection.Close();
             }
         }
         public Boolean ExisteSCEnGrupo(string grupo)
@@ -254,7 +256,7 @@ namespace Catalogos
             }
             finally
             {
-                objConnection.Close();
+                if (objConnection != null) objConnection.Close();
             }
             return estado;
         }
@@ -279,7 +281,7 @@ namespace Catalogos
             }
             finally
             {
-                objConnection.Close();
+                if (objConnection != null) objConnection.Close();
             }
         }
 

@@ -29,7 +29,12 @@ namespace Seltatix
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
                 byte[] destinationArray = new byte[10025];
-                stream.Read(destinationArray, 0, destinationArray.Length);
+                int num5 = 0;
+                int num6;
+                while ((num5 < destinationArray.Length) && ((num6 = stream.Read(destinationArray, num5, destinationArray.Length - num5)) > 0))
+                {
+                    num5 += num6;
+                }
                 str = Encoding.ASCII.GetString(destinationArray);
                 str = str.Replace("\0", "");
                 stream.Close();
@@ -63,7 +68,12 @@ namespace Seltatix
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
                 byte[] destinationArray = new byte[10025];
-                stream.Read(destinationArray, 0, destinationArray.Length);
+                int num5 = 0;
+                int num6;
+                while ((num5 < destinationArray.Length) && ((num6 = stream.Read(destinationArray, num5, destinationArray.Length - num5)) > 0))
+                {
+                    num5 += num6;
+                }
                 str = Encoding.ASCII.GetString(destinationArray);
                 stream.Close();
                 client.Close();
@@ -138,7 +148,12 @@ namespace Seltatix
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
                 byte[] destinationArray = new byte[10025];
-                stream.Read(destinationArray, 0, destinationArray.Length);
+                int num5 = 0;
+                int num6;
+                while ((num5 < destinationArray.Length) && ((num6 = stream.Read(destinationArray, num5, destinationArray.Length - num5)) > 0))
+                {
+                    num5 += num6;
+                }
                 str = Encoding.ASCII.GetString(destinationArray);
                 str = str.Replace("\0", "");
                 stream.Close();

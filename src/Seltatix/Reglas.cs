@@ -21,7 +21,7 @@ namespace Seltatix
                     month = "0" + month;
                 string date = DateTime.Now.Year.ToString().Substring(2, 2) + month + day;
 
-                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Inq\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\"/>";
+                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Inq\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\">";
                 regla += "<User Id=\"1\" Term=\"" + usuario + "\"/>";
                 regla += "<App Val=\"PTDS1\"/>";
                 regla += "<Rec_key>";
@@ -50,7 +50,7 @@ namespace Seltatix
                     month = "0" + month;
                 string date = DateTime.Now.Year.ToString().Substring(2, 2) + month + day;
 
-                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Change\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\"/>";
+                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Change\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\">";
                 regla += "<User Id=\"1\" Term=\"" + usuario + "\"/>";
                 regla += "<App Val=\"PTDS1\"/>";
                 regla += "<Rec_key>";
@@ -84,7 +84,7 @@ namespace Seltatix
                     month = "0" + month;
                 string date = DateTime.Now.Year.ToString().Substring(2, 2) + month + day;
 
-                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Add\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\"/>";
+                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Add\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\">";
                 regla += "<User Id=\"1\" Term=\"" + usuario + "\"/>";
                 regla += "<FIID Val=\"LIVP\" />";
                 regla += "<App Val=\"PGRP\"/>";
@@ -118,7 +118,7 @@ namespace Seltatix
                     month = "0" + month;
                 string date = DateTime.Now.Year.ToString().Substring(2, 2) + month + day;
 
-                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Delete\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\"/>";
+                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Delete\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\">";
                 regla += "<User Id=\"1\" Term=\"" + usuario + "\"/>";
                 regla += "<FIID Val=\"LIVP\" />";
                 regla += "<App Val=\"PGRP\"/>";
@@ -152,7 +152,7 @@ namespace Seltatix
                     month = "0" + month;
                 string date = DateTime.Now.Year.ToString().Substring(2, 2) + month + day;
 
-                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Add\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\"/>";
+                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Add\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\">";
                 regla += "<User Id=\"1\" Term=\"" + usuario + "\"/>";
                 regla += "<App Val=\"PACR\"/>";
                 regla += "<Prod_ID Val=\"01\"/>";
@@ -189,7 +189,7 @@ namespace Seltatix
                     month = "0" + month;
                 string date = DateTime.Now.Year.ToString().Substring(2, 2) + month + day;
 
-                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Delete\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\"/>";
+                regla += "<Message Date=\"" + date + "\" Proc_cde=\"Delete\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\">";
                 regla += "<User Id=\"1\" Term=\"" + usuario + "\"/>";
                 regla += "<App Val=\"PACR\"/>";
                 regla += "<Prod_ID Val=\"01\"/>";
@@ -324,7 +324,7 @@ namespace Seltatix
                 month = "0" + month;
             string date = DateTime.Now.Year.ToString().Substring(2, 2) + month + day;
 
-            string regla = "<Message Date=\"" + date + "\" Proc_cde=\"" + accion + "\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\"/>";
+            string regla = "<Message Date=\"" + date + "\" Proc_cde=\"" + accion + "\" Seq_Num=\"0001\" Time=\"" + time + "\" type=\"Rqst\">";
             regla += "<User Id=\"1\" Term=\"" + usuario + "\"/>";
             return regla;
         }

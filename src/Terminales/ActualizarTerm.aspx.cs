@@ -29,6 +29,11 @@ namespace Terminales
         protected Label lblRespuesta;
         protected Button btnModificar;
 
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (base.Session["USER"] == null) base.Response.Redirect("./Default.aspx");
+        }
+
         protected void btnModificar_Click(object sender, EventArgs e)
         {
             Reglas reglas = new Reglas();
@@ -71,7 +76,7 @@ namespace Terminales
             catch (Exception exception)
             {
                 xmlMensaje = xmlMensaje.Replace("\0", " 0");
-                base.Session["ERROR"] = string.Concat(new object[] { exception.InnerException, "  Respuesta del Tandem: ", xmlMensaje });
+                base.Session["ERROR"] = string.Concat(new object[] { exception.InnerException ?? exception, "  Respuesta del Tandem: ", xmlMensaje });
                 base.Response.Redirect("Error.aspx");
             }
             if (this.lblTerminalName.Text != string.Empty)

@@ -27,10 +27,11 @@ namespace Terminales
             string regla = "";
             string resp = "";
 
+            if (Session["USER"] == null) Response.Redirect("./Default.aspx");
+            if (Session["ROL"].ToString().Equals("3"))	Response.Redirect("./Menu.aspx");
+
             if (!IsPostBack)
             {
-                if (Session["ROL"].ToString().Equals("3"))	Response.Redirect("./Menu.aspx");
-                
                 DataTable dtLista;
                 dtLista = cc.CargaListaCelulares();
 
@@ -217,7 +218,7 @@ namespace Terminales
                             }
                             else
                             {
-                                regla = rs.ReglaAltaCelular(txtCelular.Text, ddlLista.SelectedItem.Text, Session["USER"].ToString());
+                                regla = rs.ReglaBajaCelular(txtCelular.Text, ddlLista.SelectedItem.Text, Session["USER"].ToString());
                                 resp = es.EnviarReglaBase24(regla);
                                 resp = es.LeerRespuestaTandem(resp);
                                 if (resp.Equals("00"))
@@ -325,7 +326,7 @@ namespace Terminales
 
                try
                {
-                   auxId = Convert.ToInt64(aux);
+                   auxId = Int64.Parse(aux, System.Globalization.NumberStyles.None);
                }
                catch
                {

@@ -19,13 +19,14 @@ namespace Terminales
 
             CatTarejtas cat = new CatTarejtas();
 
+            if (Session["USER"] == null) Response.Redirect("./Default.aspx");
+            if (Session["ROL"].ToString().Equals("3"))
+            {
+                Response.Redirect("./Menu.aspx");
+            }
+
             if (!Page.IsPostBack)
             {
-                if (Session["ROL"].ToString().Equals("3"))
-                {
-                    Response.Redirect("./Menu.aspx");
-                }
-
 
                 DataTable dt = cat.CargaListaTarjetas();
                 ddlLista.DataSource = dt;
@@ -47,6 +48,7 @@ namespace Terminales
         protected void Button1_Click(object sender, EventArgs e)
         {
             CatTarejtas cat = new CatTarejtas();
+            if (!Page.IsValid) return;
 
             if (ddlAccion.SelectedValue.Equals("Bloqueo"))
             {

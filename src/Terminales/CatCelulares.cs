@@ -171,7 +171,7 @@ namespace Terminales
             }
             finally
             {
-                objConnection.Close();
+                if (objConnection != null) objConnection.Close();
             }
         }
 
@@ -202,28 +202,30 @@ namespace Terminales
             }
             finally
             {
-                objConnection.Close();
+                if (objConnection != null) objConnection.Close();
             }
         }
         
 
         private string CalcularFecha()
         {
-            string mes = System.DateTime.Now.Month.ToString();
+            System.DateTime ahora = System.DateTime.Now;
+            string mes = ahora.Month.ToString();
             if (mes.Length==1) mes = "0" + mes;
-            string dia = System.DateTime.Now.Day.ToString();
+            string dia = ahora.Day.ToString();
             if (dia.Length==1) dia = "0" + dia;
-            string fecha = System.DateTime.Now.Year.ToString() + mes + dia;
+            string fecha = ahora.Year.ToString() + mes + dia;
             return fecha;
         }
 
         public string  CalcularHora()
         {
-            string hora = System.DateTime.Now.Hour.ToString();
+            System.DateTime ahora = System.DateTime.Now;
+            string hora = ahora.Hour.ToString();
             if (hora.Length==1) hora = "0" + hora;
-            string minuto = System.DateTime.Now.Minute.ToString();
+            string minuto = ahora.Minute.ToString();
             if (minuto.Length==1) minuto = "0" + minuto;
-            string segundo = System.DateTime.Now.Second.ToString();
+            string segundo = ahora.Second.ToString();
             if (segundo.Length==1) segundo = "0" + segundo;
 
             return hora+minuto+segundo;
@@ -386,7 +388,7 @@ namespace Terminales
             }
             finally
             {
-                objConnection.Close();
+                if (objConnection != null) objConnection.Close();
             }
         }
         

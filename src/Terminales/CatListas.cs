@@ -58,7 +58,7 @@ namespace Terminales
             string hora = CalcularHora();                 
             string numlista = "";
 
-            string command = "select count(*)+1 as num_lista from tbl_cel_lista";
+            string command = "select ifnull(max(cast(des_listaid as unsigned)),0)+1 as num_lista from tbl_cel_lista";
             MySqlConnection conn = new MySqlConnection(connstr);
             MySqlCommand comm = new MySqlCommand(command, conn);
             try
@@ -93,20 +93,22 @@ namespace Terminales
         }
         private string CalcularFecha()
         {
-            string mes = DateTime.Now.Month.ToString();
+            DateTime ahora = DateTime.Now;
+            string mes = ahora.Month.ToString();
             if (mes.Length == 1) mes = "0" + mes;
-            string dia = DateTime.Now.Day.ToString();
+            string dia = ahora.Day.ToString();
             if (dia.Length == 1) dia = "0" + dia;
-            string fecha = DateTime.Now.Year.ToString() + mes + dia;
+            string fecha = ahora.Year.ToString() + mes + dia;
             return fecha;
         }
         public string CalcularHora()
         {
-            string hora = DateTime.Now.Hour.ToString();
+            DateTime ahora = DateTime.Now;
+            string hora = ahora.Hour.ToString();
             if (hora.Length == 1) hora = "0" + hora;
-            string min = DateTime.Now.Minute.ToString();
+            string min = ahora.Minute.ToString();
             if (min.Length == 1) min = "0" + min;
-            string sec = DateTime.Now.Second.ToString();
+            string sec = ahora.Second.ToString();
             if (sec.Length == 1) sec = "0" + sec;
             return hora + min + sec;
         }
@@ -165,11 +167,12 @@ namespace Terminales
                     reader.Close();
                     conn.Close();
 
-                    string concat = "delete from tbl_cel_lista where des_listaname=@lista";
+                    string concat = "delete from tbl_cel_lista where des_listaname=@lista and des_tipo=@tipo";
                     conn = new MySqlConnection(connstr);
                     
                     comm = new MySqlCommand(concat, conn);
                     comm.Parameters.AddWithValue("@lista", lista);
+                    comm.Parameters.AddWithValue("@tipo", tipo);
                     
                     conn.Open();
                     comm.ExecuteNonQuery();                    

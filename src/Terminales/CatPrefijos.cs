@@ -114,7 +114,7 @@ namespace Terminales
             }
             finally
             {
-                conn.Close();
+                if (conn != null) conn.Close();
             }
 
         }
@@ -137,7 +137,7 @@ namespace Terminales
             }
             finally
             {
-                conn.Close();
+                if (conn != null) conn.Close();
             }
 
         }
@@ -146,25 +146,27 @@ namespace Terminales
 
         private String CalcularFecha()
         {
-            String mounth = System.DateTime.Now.Month.ToString();
+            System.DateTime ahora = System.DateTime.Now;
+            String mounth = ahora.Month.ToString();
             if (mounth.Length == 1)
                 mounth = "0" + mounth;
-            String day = System.DateTime.Now.Day.ToString();
+            String day = ahora.Day.ToString();
             if (day.Length == 1)
                 day = "0" + day;
-            String fecha = System.DateTime.Now.Year.ToString() + mounth + day;
+            String fecha = ahora.Year.ToString() + mounth + day;
             return fecha;
         }
 
         public String CalcularHora()
         {
-            String hour = System.DateTime.Now.Hour.ToString();
+            System.DateTime ahora = System.DateTime.Now;
+            String hour = ahora.Hour.ToString();
             if (hour.Length == 1)
                 hour = "0" + hour;
-            String minute = System.DateTime.Now.Minute.ToString();
+            String minute = ahora.Minute.ToString();
             if (minute.Length == 1)
                 minute = "0" + minute;
-            String second = System.DateTime.Now.Second.ToString();
+            String second = ahora.Second.ToString();
             if (second.Length == 1)
                 second = "0" + second;
             String hora = hour + minute + second;

@@ -150,7 +150,7 @@ namespace Terminales
             }
             finally
             {
-                con.Close();
+                if (con != null) con.Close();
             }
         }
 
@@ -181,37 +181,39 @@ namespace Terminales
             }
             finally
             {
-                con.Close();
+                if (con != null) con.Close();
             }
         }
 
         private string CalcularFecha()
         {
-            string month = DateTime.Now.Month.ToString();
+            DateTime ahora = DateTime.Now;
+            string month = ahora.Month.ToString();
             if (month.Length == 1)
                 month = "0" + month;
 
-            string day = DateTime.Now.Day.ToString();
+            string day = ahora.Day.ToString();
             if (day.Length == 1)
                 day = "0" + day;
 
 
-            string fecha = DateTime.Now.Year.ToString() + month + day;
+            string fecha = ahora.Year.ToString() + month + day;
 
             return fecha;
         }
 
         public string CalcularHora()
         {
-            string hour = DateTime.Now.Hour.ToString();
+            DateTime ahora = DateTime.Now;
+            string hour = ahora.Hour.ToString();
             if (hour.Length == 1)
                 hour = "0" + hour;
 
-            string min = DateTime.Now.Minute.ToString();
+            string min = ahora.Minute.ToString();
             if (min.Length == 1)
                 min = "0" + min;
 
-            string sec = DateTime.Now.Second.ToString();
+            string sec = ahora.Second.ToString();
             if (sec.Length == 1)
                 sec = "0" + sec;
 

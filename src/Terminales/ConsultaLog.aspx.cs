@@ -15,6 +15,7 @@ namespace Terminales
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["USER"] == null) Response.Redirect("./Default.aspx");
             lblUsuario.Text = "Usuario:" + Session["USER"].ToString();
         }
 

@@ -14,6 +14,7 @@ namespace Terminales
     {
 		protected void Page_Load(object sender, EventArgs e)
 		{
+            if (Session["USER"] == null) Response.Redirect("./Default.aspx");
             lblUsuario.Text = "Usuario:" + Session["USER"].ToString();
 		}
 
@@ -38,7 +39,7 @@ namespace Terminales
                 catch(Exception exce)
                 {
                     resp = resp.Replace("\0", " 0");
-                    Session["ERROR"] = exce.InnerException + "  Respuesta del Tandem: " + resp;
+                    Session["ERROR"] = (exce.InnerException ?? exce) + "  Respuesta del Tandem: " + resp;
                     Response.Redirect("Error.aspx");
                     
                 }

@@ -19,6 +19,7 @@ namespace Terminales
         protected void Page_Load(object sender, EventArgs e)
         {
             CatListas listas = new CatListas();
+            if (Session["USER"] == null) Response.Redirect("./Default.aspx");
             lblError.Visible = false;
             lblStatus.Visible = false;
             
@@ -48,12 +49,12 @@ namespace Terminales
                 for (int i = 0; i < GridView1.Rows.Count; i++)
                 {
                     CheckBox check = (CheckBox)GridView1.Rows[i].FindControl("chke");
-                    if (check.Checked)
+                    if (check.Checked && (Request.Form["__EVENTTARGET"] ?? "").EndsWith("chke"))
                     {
                         // Obtener el id de la lista y eliminarla siempre y cuando no tenga elementos  
                         String idLista = GridView1.Rows[i].Cells[1].Text;
                         String name = GridView1.Rows[i].Cells[2].Text;
-                        code = listas.EliminarLista(idLista,name);
+                        code |= listas.EliminarLista(idLista,name);
                     }
                 }
 
@@ -238,7 +239,7 @@ namespace Terminales
                 temp = idNum.Substring(0, 10);
                 try
                 {
-                    cel = Convert.ToInt64(temp);
+                    cel = Int64.Parse(temp, System.Globalization.NumberStyles.None);
                 }
                 catch
                 {
@@ -250,7 +251,7 @@ namespace Terminales
                 temp = idNum.Substring(0, 10);
                 try
                 {
-                    cel = Convert.ToInt64(temp);
+                    cel = Int64.Parse(temp, System.Globalization.NumberStyles.None);
                 }
                 catch
                 {

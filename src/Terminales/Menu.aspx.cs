@@ -13,6 +13,7 @@ namespace Terminales
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["USER"] == null) Response.Redirect("./Default.aspx");
             lblUsuario.Text = "Usuario:" + Session["USER"].ToString();
             string valor=Session["ROL"].ToString();
             if (valor.Equals("1")) lblRol.Text = "Administrador"; else if (valor.Equals("2")) lblRol.Text = "Operador"; else lblRol.Text = "Consulta";

@@ -15,6 +15,7 @@ namespace Terminales
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["USER"] == null) Response.Redirect("./Default.aspx");
             // Verifica que el usuario sea administrador
             if (!Session["ROL"].ToString().Equals("1"))
             {

@@ -1,7 +1,7 @@
 // Stand-in for BASE24 on the Tandem, the host that Seltatix.Enviar talks to over TCP.
 // BASE24 can't be had here: this plain server keeps what it is told, in memory.
 // It reads a 4-byte big-endian length and the message that Seltatix.Reglas builds
-// (read leniently: it is not well-formed XML) and answers a MESSAGE element with RESP_CDE.
+// (read with regular expressions) and answers a MESSAGE element with RESP_CDE.
 //  - PTDS1 (terminals, loaded from terminales.txt): Inq answers the name of a known terminal
 //    as the second FIELD's VAL, "01" for an unknown one; Change renames a known one.
 //  - PGRP (groups): Add puts the item in the group ("08" if already there),

@@ -16,13 +16,14 @@ namespace Terminales.Celulares
         {
             CatPrefijos cat = new CatPrefijos();
 
+            if (Session["USER"] == null) Response.Redirect("../Default.aspx");
+            if (Session["ROL"].ToString().Equals("3"))
+            {
+                Response.Redirect("../Menu.aspx");
+            }
+
             if (!Page.IsPostBack)
             {
-                if (Session["ROL"].ToString().Equals("3"))
-                {
-                    Response.Redirect("../Menu.aspx");
-                }
-
 
                 DataTable dt = cat.CargaListaPrefijos();
                 ddlLista.DataSource = dt;
@@ -45,6 +46,7 @@ namespace Terminales.Celulares
         protected void Button1_Click(object sender, EventArgs e)
         {
             CatPrefijos cat = new CatPrefijos();
+            if (!Page.IsValid) return;
             
             if (ddlAccion.SelectedValue.Equals("Bloqueo"))
             {

@@ -13,6 +13,7 @@ namespace Terminales.Celulares
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["USER"] == null) Response.Redirect("../Default.aspx");
             lblUsuario.Text = "Usuario:" + Session["USER"].ToString();
         }
         protected void Button1_Click(object sender, EventArgs e)

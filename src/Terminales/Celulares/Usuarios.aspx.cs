@@ -98,6 +98,7 @@ namespace Terminales.Celulares
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (base.Session["USER"] == null) base.Response.Redirect("../Default.aspx");
             if (!base.Session["ROL"].ToString().Equals("1"))
             {
                 base.Response.Redirect("../Menu2.aspx");

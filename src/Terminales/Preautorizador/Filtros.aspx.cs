@@ -81,6 +81,7 @@ namespace Preautorizador
             Seltatix.Enviar enviar = new Seltatix.Enviar();
             Catalogos.CatFiltros cat = new Catalogos.CatFiltros();
             lblValida.Text = "";
+            lblResultado.Visible = false;
             string ip = "";
             string blacklist = "";
             bool validainfo = false;
@@ -119,16 +120,16 @@ namespace Preautorizador
                 string idregla = cat.RegresaIDRegla(txtTarjeta.Text);
                 if (validainfo == false)
                 {
-                    if (!ddlGrupoGiros.Text.Length.Equals(0) && !ddlGiros.SelectedValue.Length.Equals(0))
+                    if (!ddlGrupoGiros.Text.Length.Equals(0) || !ddlGiros.SelectedValue.Length.Equals(0))
                     {
                         validainfo = true;
                     }
-                    if (!ddlGrupoAfiliaciones.Text.Length.Equals(0) && !txtAfiliacion.Text.Length.Equals(0))
+                    if (!ddlGrupoAfiliaciones.Text.Length.Equals(0) || !txtAfiliacion.Text.Length.Equals(0))
                     {
                         validainfo = true;
                     }
 
-                    if (!ddlGrupoModos.Text.Length.Equals(0) && !modo.Length.Equals(0))
+                    if (!ddlGrupoModos.Text.Length.Equals(0) || !modo.Length.Equals(0))
                     {
                         validainfo = true;
                     }

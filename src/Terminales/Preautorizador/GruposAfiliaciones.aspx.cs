@@ -80,7 +80,13 @@ namespace Preautorizador
             Seltatix.Reglas R = new Seltatix.Reglas();
             Seltatix.Enviar E = new Seltatix.Enviar();
             Catalogos.CatAfiliaciones C = new Catalogos.CatAfiliaciones();
-
+            if (ddlGrupo.Text.Equals(""))
+            {
+            lblValida.Text = " Debe Seleccionar un Grupo para Agregar una Afiliación.";
+            lblValida.Visible = true;
+            }
+            else
+            {
             string regla = R.ReglaAltaAfiliacion(ddlGrupo.Text, txtAfiliacion.Text, Session["USER"].ToString());
             String resultado = E.EnviarReglaBase24(regla);
             resultado = E.LeerRespuestaTandem(resultado);
@@ -94,6 +100,7 @@ namespace Preautorizador
             {
                 lblValida.Text = " No se pudo agregar la afiliación, Error Code: " + resultado;
                 lblValida.Visible = true;
+            }
             }
             DataTable dt = C.CargaDatos(ddlGrupo.Text);
             GridView1.DataSource = dt;

@@ -163,6 +163,7 @@ namespace Preautorizador
 
                 
                 lblValida.Text = "";
+                lblResultado.Visible = false;
                 string bloqueo = "";
                 string estado = "";
                 bool esta = false;
@@ -210,17 +211,17 @@ namespace Preautorizador
                     string idregla = cbin.RegresaIDRegla(txtPrefijo.Text);
                     if (esta == false)
                     {
-                        if (ddlGrupoGiros.Text.Length > 0 && ddlGiros.SelectedValue.Length > 0)
+                        if (ddlGrupoGiros.Text.Length > 0 || ddlGiros.SelectedValue.Length > 0)
                         {
                             esta = true;
                         }
                        
-                        if (ddlGrupoAfiliaciones.Text.Length > 0 && txtAfiliacion.Text.Length > 0)
+                        if (ddlGrupoAfiliaciones.Text.Length > 0 || txtAfiliacion.Text.Length > 0)
                         {
                             esta = true;
                         }
 
-                        if (ddlGrupoModos.Text.Length > 0 && modo.Length > 0)
+                        if (ddlGrupoModos.Text.Length > 0 || modo.Length > 0)
                         {
                             esta = true;
                         }
