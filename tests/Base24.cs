@@ -17,7 +17,8 @@ public static class Base24
         return int.Parse(Regex.Match(File.ReadAllText(WebConfig), "key=\"" + clave + "\" value=\"(\\d+)\"").Groups[1].Value);
     }
 
-    // Detiene el stand-in, responde 'respuesta' a la siguiente llamada en el puerto 'clave' mientras corre 'accion', y lo vuelve a arrancar.
+    // Detiene el stand-in, responde 'respuesta' (en dos partes, como puede llegar por TCP) a la siguiente llamada en el puerto 'clave'
+    // mientras corre 'accion', y lo vuelve a arrancar.
     public static void ConRechazo(string clave, string respuesta, Action accion)
     {
         var pid = Path.Combine(Run, "base24.pid");
@@ -31,7 +32,10 @@ public static class Base24
             var stream = cliente.GetStream();
             var buffer = new byte[10025];
             stream.ReadAtLeast(buffer, 4);
-            stream.Write(Encoding.ASCII.GetBytes(respuesta));
+            var bytes = Encoding.ASCII.GetBytes(respuesta);
+            stream.Write(bytes, 0, bytes.Length / 2);
+            Thread.Sleep(300);
+            stream.Write(bytes, bytes.Length / 2, bytes.Length - bytes.Length / 2);
         });
         try
         {

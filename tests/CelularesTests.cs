@@ -56,25 +56,44 @@ public class CelularesTests
         Assert.Contains("ya existe", n.Texto("lblError"));
         NuevaLista(n, lista, "Prefijos");
         Assert.Null(n.Texto("lblError"));
+        string otra = Navegador.Unico("LT");
+        NuevaLista(n, otra, "Tarjetas");
 
         n.Get("BloqueoTarjeta.aspx");
         string id = n.Valor("ddlLista", lista);
         n.Post(new() { ["ddlLista"] = id }, "ddlLista");
         n.Post(new() { ["ddlLista"] = id, ["txtTarjeta"] = "4000123412341234", ["ddlAccion"] = "Bloqueo", ["Button1"] = "Aplicar" });
 
-        Func<string> eliminar = () =>
+        Func<string> casilla = () =>
         {
             n.Get("ListaNegra.aspx").Post(new() { ["ddlTipo"] = "Tarjetas" }, "ddlTipo");
             int fila = n.Filas("GridView1").FindIndex(f => f[1] == lista);
-            string check = "GridView1$ctl" + (fila + 2).ToString("00") + "$chke";
+            return "GridView1$ctl" + (fila + 2).ToString("00") + "$chke";
+        };
+        Func<string> eliminar = () =>
+        {
+            string check = casilla();
             n.Post(new() { ["ddlTipo"] = "Tarjetas", [check] = "on" }, check);
             return n.Texto("lblError");
         };
         Assert.Contains("tiene elementos asociados", eliminar());
         n.Get("BloqueoTarjeta.aspx").Post(new() { ["ddlLista"] = id }, "ddlLista");
         n.Post(new() { ["ddlLista"] = id, ["txtTarjeta"] = "4000123412341234", ["ddlAccion"] = "Desbloqueo", ["Button1"] = "Aplicar" });
+
+        // Una casilla marcada no elimina la lista cuando se pulsa otro botón.
+        string marcada = casilla();
+        n.Post(new() { ["ddlTipo"] = "Tarjetas", [marcada] = "on", ["btnAgregar"] = "Agregar" });
+        Assert.Contains(n.Filas("GridView1"), f => f[1] == lista);
         Assert.Null(eliminar());
         Assert.DoesNotContain(n.Filas("GridView1"), f => f[1] == lista);
+
+        // La lista del mismo nombre en Prefijos sigue, y una lista nueva no repite el id de otra.
+        n.Post(new() { ["ddlTipo"] = "Prefijos" }, "ddlTipo");
+        Assert.Contains(n.Filas("GridView1"), f => f[1] == lista);
+        string nueva = Navegador.Unico("LT");
+        NuevaLista(n, nueva, "Tarjetas");
+        n.Get("BloqueoTarjeta.aspx");
+        Assert.NotEqual(n.Valor("ddlLista", otra), n.Valor("ddlLista", nueva));
     }
 
     [Fact]
@@ -106,6 +125,13 @@ public class CelularesTests
         // Eliminado de la lista (y de BASE24), puede volver a darse de alta.
         n.Post(new(alta) { ["Button1"] = "Aplicar" });
         Assert.Single(n.Filas("GridView1"));
+
+        // Eliminar un celular que no está en la lista no lo deja en la de BASE24.
+        string otro = Celular();
+        n.Post(new(alta) { ["txtCelular"] = otro, ["ddlAccion"] = "Eliminar", ["Button1"] = "Aplicar" });
+        n.Post(new(alta) { ["txtCelular"] = otro, ["Button1"] = "Aplicar" });
+        Assert.Null(n.Texto("lblValidaCel"));
+        Assert.Equal(2, n.Filas("GridView1").Count);
     }
 
     [Theory]
@@ -129,15 +155,21 @@ public class CelularesTests
     }
 
     [Theory]
-    [InlineData("BloqueoCel.aspx")]
-    [InlineData("BloqueoTarjeta.aspx")]
-    [InlineData("Celulares/BloqueoPrefijo.aspx")]
-    public void UnUsuarioDeConsultaNoBloquea(string pagina)
+    [InlineData("BloqueoCel.aspx", "Celulares", "txtCelular")]
+    [InlineData("BloqueoTarjeta.aspx", "Tarjetas", "txtTarjeta")]
+    [InlineData("Celulares/BloqueoPrefijo.aspx", "Prefijos", "txtPrefijo")]
+    public void UnUsuarioDeConsultaNoBloquea(string pagina, string tipo, string campo)
     {
         var admin = new Navegador().Login(2);
-        string u = Navegador.Unico("c");
+        string u = Navegador.Unico("c"), lista = Navegador.Unico("L");
         Usuarios.Crear(admin, "Celulares/Usuarios.aspx", u, "clave", "Consulta");
         var n = new Navegador().Login(2, u, "clave");
         Assert.Equal(Navegador.Sitio + "Menu.aspx", n.Get(pagina).Url);
+
+        // Tampoco repitiendo el formulario de la página.
+        NuevaLista(admin, lista, tipo).Get(pagina);
+        var datos = new Dictionary<string, string> { ["ddlLista"] = admin.Valor("ddlLista", lista), ["ddlFiid"] = "TELCEL", ["ddlAccion"] = "Bloqueo" };
+        Assert.Equal(Navegador.Sitio + "Menu.aspx", n.PostDe(admin, new(datos) { [campo] = Celular(), ["Button1"] = "Aplicar" }).Url);
+        Assert.Empty(admin.Post(new(datos), "ddlLista").Filas("GridView1"));
     }
 }

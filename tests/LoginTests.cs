@@ -31,4 +31,23 @@ public class LoginTests
         Assert.EndsWith("/Menu3.aspx", new Navegador().Login(3, u, "clave1").Url);
         Assert.EndsWith("/Default.aspx", new Navegador().Login(1, u, "clave1").Url);
     }
+
+    [Theory]
+    [InlineData("Menu.aspx")]
+    [InlineData("Menu2.aspx")]
+    [InlineData("Usuarios.aspx")]
+    [InlineData("ConsultaTerm.aspx")]
+    [InlineData("ActualizarTerm.aspx")]
+    [InlineData("ConsultaCat.aspx")]
+    [InlineData("ConsultaLog.aspx")]
+    [InlineData("ListaNegra.aspx")]
+    [InlineData("BloqueoCel.aspx")]
+    [InlineData("BloqueoTarjeta.aspx")]
+    [InlineData("Celulares/BloqueoPrefijo.aspx")]
+    [InlineData("Celulares/ConsultaLog.aspx")]
+    [InlineData("Celulares/Usuarios.aspx")]
+    public void SinSesionVuelveAlAcceso(string pagina)
+    {
+        Assert.Equal(Navegador.Sitio + "Default.aspx", new Navegador().Get(pagina).Url);
+    }
 }

@@ -47,6 +47,14 @@ public class Navegador
         return this;
     }
 
+    // Envía, con la sesión de este navegador, el formulario que otro tiene abierto (repetir un formulario).
+    public Navegador PostDe(Navegador otro, Dictionary<string, string> campos)
+    {
+        Html = otro.Html;
+        Url = otro.Url;
+        return Post(campos);
+    }
+
     // Selecciona un día de un Calendar (el argumento es el número de días desde 2000-01-01).
     public Navegador Dia(string calendario, DateTime dia, Dictionary<string, string> campos)
     {

@@ -122,7 +122,7 @@ public class PreautorizadorTests
 
         n.Post(new(regla) { [campo] = "4" });
         Assert.Contains("Debe capturar un numero", n.Texto("lblValida"));
-        n.Post(new(regla) { ["ddlGiros"] = "" });
+        n.Post(new(regla) { ["ddlGiros"] = "", ["ddlGrupoGiros"] = "" });
         Assert.Contains("Debe selecionar un Giro", n.Texto("lblValida"));
 
         // Un rechazo de BASE24 muestra su código y no guarda la regla.

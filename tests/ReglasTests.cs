@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using Xunit;
 
 public class ReglasTests
@@ -18,5 +19,16 @@ public class ReglasTests
             "", "", "", "AA", "", "", "", "", "", "", "admin", "201", "SS", "", "PP", "", "");
         Assert.Contains("<Profile Val=\"PRE_4111\"><Rule Val=\"0001\"><Query><TRAN_AMT Val=\"700\" Oper=\"Menor\"/><RETL_GRP Val=\"AFI_AA\"/>"
             + "<SVC_CDE Val=\"201\"/><SVC_CDE_GRP Val=\"SC_SS\"/><CNTRY_GRP Val=\"PAI_PP\"/></Query></Rule>", monto);
+    }
+
+    [Fact]
+    public void CadaMensajeEsXmlBienFormado()
+    {
+        var r = new Seltatix.Reglas();
+        foreach (string m in new[] { r.ReglaConsultaPTD("10000001", "PROSA", "admin"), r.ReglaModificarPTD("10000001", "OXXO", "PROSA", "admin"),
+            r.ReglaAltaCelular("5512345678", "L1", "admin"), r.ReglaBajaCelular("5512345678", "L1", "admin"),
+            r.ReglaBloqueoCelular("5512345678", "admin"), r.ReglaDesBloqueoCelular("5512345678", "admin"),
+            r.ReglaAltaGiro("G1", "5411", "admin"), r.ReglaEliminarPrefijo("1", "4111", "admin") })
+            Assert.Equal("User", XDocument.Parse(m).Root.Element("Message").Elements().First().Name.LocalName);
     }
 }
