@@ -11,32 +11,28 @@ namespace Seltatix
     {
         public string EnviarConsultaBase24(string mensaje, string nodo)
         {
-            string str = "";
-            string s = ConfigurationSettings.AppSettings["portTandem"].ToString();
-            int port = Convert.ToInt32(s);
-            string ipTandem = "";
-            ipTandem = ConfigurationSettings.AppSettings["ipTandem"].ToString();
+            string respuesta = "";
+            int port = Convert.ToInt32(ConfigurationSettings.AppSettings["portTandem"].ToString());
+            string ipTandem = ConfigurationSettings.AppSettings["ipTandem"].ToString();
             TcpClient client = new TcpClient();
             try
             {
                 client.Connect(ipTandem, port);
                 NetworkStream stream = client.GetStream();
-                int num3 = mensaje.Length;
-                int num4 = IPAddress.HostToNetworkOrder(num3);
-                byte[] buffer = BitConverter.GetBytes(num4);
-                stream.Write(buffer, 0, buffer.Length);
+                byte[] largo = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(mensaje.Length));
+                stream.Write(largo, 0, largo.Length);
                 byte[] bytes = Encoding.ASCII.GetBytes(mensaje);
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
-                byte[] destinationArray = new byte[10025];
-                int num5 = 0;
-                int num6;
-                while ((num5 < destinationArray.Length) && ((num6 = stream.Read(destinationArray, num5, destinationArray.Length - num5)) > 0))
+                byte[] recibido = new byte[10025];
+                int leidos = 0;
+                int cuantos;
+                while ((leidos < recibido.Length) && ((cuantos = stream.Read(recibido, leidos, recibido.Length - leidos)) > 0))
                 {
-                    num5 += num6;
+                    leidos += cuantos;
                 }
-                str = Encoding.ASCII.GetString(destinationArray);
-                str = str.Replace("\0", "");
+                respuesta = Encoding.ASCII.GetString(recibido);
+                respuesta = respuesta.Replace("\0", "");
                 stream.Close();
                 client.Close();
             }
@@ -45,36 +41,32 @@ namespace Seltatix
                 client.Close();
                 throw exception;
             }
-            return str;
+            return respuesta;
         }
 
         public string EnviarModificacionBase24(string mensaje, string nodo)
         {
-            string str = "100";
-            string s = ConfigurationSettings.AppSettings["portTandem"].ToString();
-            int port = Convert.ToInt32(s);
-            string ipTandem = "";
-            ipTandem = ConfigurationSettings.AppSettings["ipTandem"].ToString();
+            string respuesta = "100";
+            int port = Convert.ToInt32(ConfigurationSettings.AppSettings["portTandem"].ToString());
+            string ipTandem = ConfigurationSettings.AppSettings["ipTandem"].ToString();
             TcpClient client = new TcpClient();
             try
             {
                 client.Connect(ipTandem, port);
-                int num3 = mensaje.Length;
                 NetworkStream stream = client.GetStream();
-                int num4 = IPAddress.HostToNetworkOrder(num3);
-                byte[] buffer = BitConverter.GetBytes(num4);
-                stream.Write(buffer, 0, buffer.Length);
+                byte[] largo = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(mensaje.Length));
+                stream.Write(largo, 0, largo.Length);
                 byte[] bytes = Encoding.ASCII.GetBytes(mensaje);
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
-                byte[] destinationArray = new byte[10025];
-                int num5 = 0;
-                int num6;
-                while ((num5 < destinationArray.Length) && ((num6 = stream.Read(destinationArray, num5, destinationArray.Length - num5)) > 0))
+                byte[] recibido = new byte[10025];
+                int leidos = 0;
+                int cuantos;
+                while ((leidos < recibido.Length) && ((cuantos = stream.Read(recibido, leidos, recibido.Length - leidos)) > 0))
                 {
-                    num5 += num6;
+                    leidos += cuantos;
                 }
-                str = Encoding.ASCII.GetString(destinationArray);
+                respuesta = Encoding.ASCII.GetString(recibido);
                 stream.Close();
                 client.Close();
             }
@@ -83,12 +75,12 @@ namespace Seltatix
                 client.Close();
                 throw exception;
             }
-            return str;
+            return respuesta;
         }
 
         public string LeerRespuestaPTD(string xmlMensaje)
         {
-            string str = "";
+            string respuesta = "";
             try
             {
                 XmlDocument document = new XmlDocument();
@@ -97,19 +89,19 @@ namespace Seltatix
                 xmlMensaje = xmlMensaje.Substring(index);
                 xmlMensaje = xmlMensaje.Replace("\r\n\0", "");
                 document.InnerXml = xmlMensaje;
-                XmlNodeList elementsByTagName = document.GetElementsByTagName("FIELD");
-                str = elementsByTagName.Item(1).Attributes["VAL"].Value;
+                XmlNodeList campos = document.GetElementsByTagName("FIELD");
+                respuesta = campos.Item(1).Attributes["VAL"].Value;
             }
             catch (Exception)
             {
-                str = "";
+                respuesta = "";
             }
-            return str;
+            return respuesta;
         }
 
         public string LeerRespuestaTandem(string xmlMensaje)
         {
-            string str = "100";
+            string respuesta = "100";
             try
             {
                 XmlDocument document = new XmlDocument();
@@ -118,44 +110,40 @@ namespace Seltatix
                 xmlMensaje = xmlMensaje.Substring(index);
                 xmlMensaje = xmlMensaje.Replace("\r\n\0", "");
                 document.InnerXml = xmlMensaje;
-                XmlNodeList elementsByTagName = document.GetElementsByTagName("MESSAGE");
-                str = elementsByTagName.Item(0).Attributes.GetNamedItem("RESP_CDE").Value;
+                XmlNodeList mensajes = document.GetElementsByTagName("MESSAGE");
+                respuesta = mensajes.Item(0).Attributes.GetNamedItem("RESP_CDE").Value;
             }
             catch (Exception)
             {
-                str = "100";
+                respuesta = "100";
             }
-            return str;
+            return respuesta;
         }
 
         public string EnviarReglaBase24(string mensaje)
         {
-            string str = "";
-            string s = ConfigurationSettings.AppSettings["portTandem2"].ToString();
-            int port = Convert.ToInt32(s);
-            string ipTandem = "";
-            ipTandem = ConfigurationSettings.AppSettings["ipTandem"].ToString();
+            string respuesta = "";
+            int port = Convert.ToInt32(ConfigurationSettings.AppSettings["portTandem2"].ToString());
+            string ipTandem = ConfigurationSettings.AppSettings["ipTandem"].ToString();
             TcpClient client = new TcpClient();
             try
             {
                 client.Connect(ipTandem, port);
                 NetworkStream stream = client.GetStream();
-                int num3 = mensaje.Length;
-                int num4 = IPAddress.HostToNetworkOrder(num3);
-                byte[] buffer = BitConverter.GetBytes(num4);
-                stream.Write(buffer, 0, buffer.Length);
+                byte[] largo = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(mensaje.Length));
+                stream.Write(largo, 0, largo.Length);
                 byte[] bytes = Encoding.ASCII.GetBytes(mensaje);
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Flush();
-                byte[] destinationArray = new byte[10025];
-                int num5 = 0;
-                int num6;
-                while ((num5 < destinationArray.Length) && ((num6 = stream.Read(destinationArray, num5, destinationArray.Length - num5)) > 0))
+                byte[] recibido = new byte[10025];
+                int leidos = 0;
+                int cuantos;
+                while ((leidos < recibido.Length) && ((cuantos = stream.Read(recibido, leidos, recibido.Length - leidos)) > 0))
                 {
-                    num5 += num6;
+                    leidos += cuantos;
                 }
-                str = Encoding.ASCII.GetString(destinationArray);
-                str = str.Replace("\0", "");
+                respuesta = Encoding.ASCII.GetString(recibido);
+                respuesta = respuesta.Replace("\0", "");
                 stream.Close();
                 client.Close();
             }
@@ -164,7 +152,7 @@ namespace Seltatix
                 client.Close();
                 throw exception;
             }
-            return str;
+            return respuesta;
         }
     }
 }
