@@ -29,9 +29,9 @@ namespace Terminales
             int app = int.Parse(this.ddlAplicacion.SelectedValue);
             if (seguridad.ValidaLogin(this.txtUsuario.Text, this.txtClave.Text, app) == 1)
             {
-                string str = seguridad.ObtenerRol(this.txtUsuario.Text, app);
+                string rol = seguridad.ObtenerRol(this.txtUsuario.Text, app);
                 base.Session["USER"] = this.txtUsuario.Text;
-                base.Session["ROL"] = str;
+                base.Session["ROL"] = rol;
                 if (app == 1)
                 {
                     base.Response.Redirect("./Menu.aspx");

@@ -45,7 +45,7 @@ namespace Terminales
             txtUser.Visible = false;
             lblAccion.Visible = false;
             Seguridad seg = new Seguridad();
-            DataTable list = seg.CosnultaUsuario(ddlUsuarios.SelectedValue,1);
+            DataTable list = seg.ConsultaUsuario(ddlUsuarios.SelectedValue,1);
             // Actualiza los valores de la vista
             if (list.Rows.Count != 0)
             {

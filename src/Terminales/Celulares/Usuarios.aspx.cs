@@ -39,7 +39,7 @@ namespace Terminales.Celulares
             this.txtUser.Visible = false;
             this.lblAccion.Visible = false;
             Seguridad seguridad = new Seguridad();
-            DataTable table = seguridad.CosnultaUsuario(this.ddlUsuarios.SelectedValue, 2);
+            DataTable table = seguridad.ConsultaUsuario(this.ddlUsuarios.SelectedValue, 2);
             if (table.Rows.Count != 0)
             {
                 this.lblUser.Text = table.Rows[0].ItemArray[0].ToString();

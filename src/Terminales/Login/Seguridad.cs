@@ -16,20 +16,20 @@ namespace Terminales.Login
     {
         public int ValidaLogin(string user, string pass, int app)
         {
-            int num = 0;
+            int valido = 0;
             pass = this.GetSHA1(pass);
             string password = this.RecuperarPass(user, app);
             if (pass.Equals(password))
             {
-                num = 1;
+                valido = 1;
             }
-            return num;
+            return valido;
         }
 
         private string RecuperarPass(string user, int app)
         {
             string connectionString = ConfigurationSettings.AppSettings["ConnectionInfo"].ToString();
-            string str2 = "";
+            string password = "";
             string query = "select des_pass from tbl_ter_seguridad where des_usuario=@usuario and num_app=" + app;
             MySqlConnection connection = new MySqlConnection(connectionString);
             MySqlCommand command = new MySqlCommand(query, connection);
@@ -40,7 +40,7 @@ namespace Terminales.Login
                 MySqlDataReader reader = command.ExecuteReader();
                 while (reader.Read())
                 {
-                    str2 = reader.GetString("des_pass");
+                    password = reader.GetString("des_pass");
                 }
                 reader.Close();
             }
@@ -48,13 +48,13 @@ namespace Terminales.Login
             {
                 connection.Close();
             }
-            return str2;
+            return password;
         }
 
         public string ObtenerRol(string user, int app)
         {
             string connectionString = ConfigurationSettings.AppSettings["ConnectionInfo"].ToString();
-            string str2 = "";
+            string rol = "";
             string query = "select num_rol from tbl_ter_seguridad where des_usuario=@usuario and num_app=" + app;
             MySqlConnection connection = new MySqlConnection(connectionString);
             MySqlCommand command = new MySqlCommand(query, connection);
@@ -65,7 +65,7 @@ namespace Terminales.Login
                 MySqlDataReader reader = command.ExecuteReader();
                 while (reader.Read())
                 {
-                    str2 = reader.GetString("num_rol");
+                    rol = reader.GetString("num_rol");
                 }
                 reader.Close();
             }
@@ -73,16 +73,15 @@ namespace Terminales.Login
             {
                 connection.Close();
             }
-            return str2;
+            return rol;
         }
 
-        private string GetSHA1(string str)
+        private string GetSHA1(string texto)
         {
             SHA1 sha = SHA1.Create();
             ASCIIEncoding encoding = new ASCIIEncoding();
-            byte[] buffer = null;
             StringBuilder builder = new StringBuilder();
-            buffer = sha.ComputeHash(encoding.GetBytes(str));
+            byte[] buffer = sha.ComputeHash(encoding.GetBytes(texto));
             for (int i = 0; i < buffer.Length; i++)
             {
                 builder.AppendFormat("{0:x2}", buffer[i]);
@@ -141,7 +140,7 @@ namespace Terminales.Login
             return table;
         }
 
-        public DataTable CosnultaUsuario(string usuario, int app)
+        public DataTable ConsultaUsuario(string usuario, int app)
         {
             string connectionString = ConfigurationSettings.AppSettings["ConnectionInfo"].ToString();
             DataTable table = new DataTable();

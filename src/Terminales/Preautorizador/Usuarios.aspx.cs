@@ -27,8 +27,8 @@ namespace Preautorizador
             }
 
 
-            Seguridad Conexion = new Seguridad();
-            DataTable dt = Conexion.CargaUsuarios(3);
+            Seguridad seguridad = new Seguridad();
+            DataTable dt = seguridad.CargaUsuarios(3);
             if (!Page.IsPostBack)
             {
                 ddlUsuarios.DataSource = dt;
@@ -45,8 +45,8 @@ namespace Preautorizador
             lblUser.Visible = true;
             txtUser.Visible = false;
             lblAccion.Visible = false;
-            Seguridad Conexion = new Seguridad();
-            DataTable dt = Conexion.CosnultaUsuario(ddlUsuarios.SelectedValue, 3);
+            Seguridad seguridad = new Seguridad();
+            DataTable dt = seguridad.ConsultaUsuario(ddlUsuarios.SelectedValue, 3);
             if (dt.Rows.Count != 0)
             {
                 lblUser.Text = dt.Rows[0].ItemArray[0].ToString();
@@ -61,28 +61,28 @@ namespace Preautorizador
         }
         protected void Button2_Click(object sender, EventArgs e)
         {
-            Seguridad Conexion = new Seguridad();
-            Conexion.CambiarClave(lblUser.Text, txtConfirmar.Text, 3);
+            Seguridad seguridad = new Seguridad();
+            seguridad.CambiarClave(lblUser.Text, txtConfirmar.Text, 3);
             lblAccion.Text = "* El cambio de clave se realizó con exito.";
             lblAccion.Visible = true;
 
         }
         protected void Button3_Click(object sender, EventArgs e)
         {
-            Seguridad Conexion = new Seguridad();
+            Seguridad seguridad = new Seguridad();
             if (lblUser.Visible)
             {
-                Conexion.ActualizarUsuario(lblUser.Text, txtNombre.Text, ddlRol.SelectedValue, 3);
+                seguridad.ActualizarUsuario(lblUser.Text, txtNombre.Text, ddlRol.SelectedValue, 3);
             }
             else
             {
-                Conexion.CrearUsuario(txtUser.Text, txtConfirmar.Text, txtNombre.Text, ddlRol.SelectedValue, 3);
+                seguridad.CrearUsuario(txtUser.Text, txtConfirmar.Text, txtNombre.Text, ddlRol.SelectedValue, 3);
             }
 
             lblAccion.Text = "* la información se registró con exito.";
             lblAccion.Visible = true;
 
-            DataTable dt = Conexion.CargaUsuarios(3);
+            DataTable dt = seguridad.CargaUsuarios(3);
             Grid1.DataSource = dt;
             Grid1.DataBind();
 
