@@ -17,7 +17,7 @@ namespace Terminales
         {
 
 
-            CatTarejtas cat = new CatTarejtas();
+            CatTarjetas cat = new CatTarjetas();
 
             if (Session["USER"] == null) Response.Redirect("./Default.aspx");
             if (Session["ROL"].ToString().Equals("3"))
@@ -47,7 +47,7 @@ namespace Terminales
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            CatTarejtas cat = new CatTarejtas();
+            CatTarjetas cat = new CatTarjetas();
             if (!Page.IsValid) return;
 
             if (ddlAccion.SelectedValue.Equals("Bloqueo"))

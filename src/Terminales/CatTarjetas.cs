@@ -13,7 +13,7 @@ using Seltatix;
 
 namespace Terminales
 {
-    public class CatTarejtas
+    public class CatTarjetas
     {
 
 
