@@ -9,7 +9,7 @@
     <ul>
         <li><a href="Preautorizador/GruposGiros.aspx">Grupos de giros</a></li>
         <li><a href="Preautorizador/GruposAfiliaciones.aspx">Grupos de afiliaciones</a></li>
-        <li><a href="Preautorizador/Catalogos_GruposPais.aspx">Grupos de modos de entrada</a></li>
+        <li><a href="Preautorizador/GruposModos.aspx">Grupos de modos de entrada</a></li>
         <li><a href="Preautorizador/GrupoPais.aspx">Grupos de países</a></li>
         <li><a href="Preautorizador/GrupoEstado.aspx">Grupos de estados</a></li>
         <li><a href="Preautorizador/GrupoServiceCode.aspx">Grupos de service codes</a></li>

@@ -12,7 +12,7 @@
 <oem:EasyMenu ID="Easymenu1" runat="server">
     <oem:MenuItem ID="menuItem11" runat="server" InnerHtml="Grupos de giros" Url="~/Preautorizador/GruposGiros.aspx" />
     <oem:MenuItem ID="menuItem12" runat="server" InnerHtml="Grupos de afiliaciones" Url="~/Preautorizador/GruposAfiliaciones.aspx" />
-    <oem:MenuItem ID="menuItem13" runat="server" InnerHtml="Grupos de modos" Url="~/Preautorizador/Catalogos_GruposPais.aspx" />
+    <oem:MenuItem ID="menuItem13" runat="server" InnerHtml="Grupos de modos" Url="~/Preautorizador/GruposModos.aspx" />
 </oem:EasyMenu>
 <oem:EasyMenu ID="Easymenu2" runat="server">
     <oem:MenuItem ID="menuItem21" runat="server" InnerHtml="Grupos de países" Url="~/Preautorizador/GrupoPais.aspx" />
