@@ -24,12 +24,12 @@ namespace Catalogos
         
             string sQuery = "select des_grupo,des_afiliacion from tbl_pre_afiliaciones where des_grupo=@grupo and des_afiliacion is not null";
             MySqlConnection cnn = new MySqlConnection(connectionInfo);
-            MySqlCommand w = new MySqlCommand(sQuery, cnn);
-            w.Parameters.AddWithValue("@grupo", grupo);
+            MySqlCommand myCommand = new MySqlCommand(sQuery, cnn);
+            myCommand.Parameters.AddWithValue("@grupo", grupo);
             cnn.Open();
             try
             {
-                MySqlDataReader resultado = w.ExecuteReader();
+                MySqlDataReader resultado = myCommand.ExecuteReader();
                 while (resultado.Read())
                 {
                     DataRow dr = dt.NewRow();
@@ -60,11 +60,11 @@ namespace Catalogos
         
             string sQuery = "select distinct des_grupo from tbl_pre_afiliaciones order by des_grupo";
             MySqlConnection cnn = new MySqlConnection(connectionInfo);
-            MySqlCommand w = new MySqlCommand(sQuery, cnn);
+            MySqlCommand myCommand = new MySqlCommand(sQuery, cnn);
             cnn.Open();
             try
             {
-                MySqlDataReader resultado = w.ExecuteReader();
+                MySqlDataReader resultado = myCommand.ExecuteReader();
                 while (resultado.Read())
                 {
                     DataRow dr = dt.NewRow();

@@ -111,15 +111,15 @@ namespace Catalogos
         {
             string strConnection = System.Configuration.ConfigurationSettings.AppSettings["ConnectionInfo"].ToString();
 
-            DataTable dtBines = new DataTable();
+            DataTable dtGiros = new DataTable();
             DataColumn dcolumn = new DataColumn();
             dcolumn.DataType = System.Type.GetType("System.String");
             dcolumn.ColumnName = "Grupo";
-            dtBines.Columns.Add(dcolumn);
+            dtGiros.Columns.Add(dcolumn);
             dcolumn = new DataColumn();
             dcolumn.DataType = System.Type.GetType("System.String");
             dcolumn.ColumnName = "Giro";
-            dtBines.Columns.Add(dcolumn);
+            dtGiros.Columns.Add(dcolumn);
 
             string strQuery = "select des_grupo,des_giro from tbl_pre_giros where des_grupo=@grupo and des_giro is not null";
             MySqlConnection myConn = new MySqlConnection(strConnection);
@@ -131,10 +131,10 @@ namespace Catalogos
                 MySqlDataReader myReader = myCommand.ExecuteReader();
                 while (myReader.Read())
                 {
-                    DataRow nrow = dtBines.NewRow();
+                    DataRow nrow = dtGiros.NewRow();
                     nrow["Grupo"] = myReader.GetString("des_grupo");
                     nrow["Giro"] = myReader.GetString("des_giro");
-                    dtBines.Rows.Add(nrow);
+                    dtGiros.Rows.Add(nrow);
                 }
                 myReader.Close();
             }
@@ -142,7 +142,7 @@ namespace Catalogos
             {
                 myConn.Close();
             }
-            return dtBines;
+            return dtGiros;
         }
 
         private string CalcularFecha()

@@ -12,14 +12,14 @@ namespace Catalogos
         {
             string sConnectionString = ConfigurationSettings.AppSettings["ConnectionInfo"].ToString();
             DataTable dt = new DataTable();
-            DataColumn prra = new DataColumn();
-            prra.DataType = Type.GetType("System.String");
-            prra.ColumnName = "ID";
-            dt.Columns.Add(prra);
-            prra = new DataColumn();
-            prra.DataType = Type.GetType("System.String");
-            prra.ColumnName = "Lista";
-            dt.Columns.Add(prra);
+            DataColumn columna = new DataColumn();
+            columna.DataType = Type.GetType("System.String");
+            columna.ColumnName = "ID";
+            dt.Columns.Add(columna);
+            columna = new DataColumn();
+            columna.DataType = Type.GetType("System.String");
+            columna.ColumnName = "Lista";
+            dt.Columns.Add(columna);
             string strQuery;
             strQuery = "select des_sc,des_descripcion from tbl_pre_sc where des_sc is not null order by des_descripcion";
 
@@ -52,14 +52,14 @@ namespace Catalogos
         {
             string sConnectionString = ConfigurationSettings.AppSettings["ConnectionInfo"].ToString();
             DataTable dt = new DataTable();
-            DataColumn prra = new DataColumn();
-            prra.DataType = Type.GetType("System.String");
-            prra.ColumnName = "ID";
-            dt.Columns.Add(prra);
-            prra = new DataColumn();
-            prra.DataType = Type.GetType("System.String");
-            prra.ColumnName = "Lista";
-            dt.Columns.Add(prra);
+            DataColumn columna = new DataColumn();
+            columna.DataType = Type.GetType("System.String");
+            columna.ColumnName = "ID";
+            dt.Columns.Add(columna);
+            columna = new DataColumn();
+            columna.DataType = Type.GetType("System.String");
+            columna.ColumnName = "Lista";
+            dt.Columns.Add(columna);
             string strQuery;
             strQuery = "select distinct des_grupo from tbl_pre_sc order by des_grupo";
 
@@ -93,14 +93,14 @@ namespace Catalogos
         {
             string sConnectionString = ConfigurationSettings.AppSettings["ConnectionInfo"].ToString();
             DataTable dt = new DataTable();
-            DataColumn prra = new DataColumn();
-            prra.DataType = Type.GetType("System.String");
-            prra.ColumnName = "Grupo";
-            dt.Columns.Add(prra);
-            prra = new DataColumn();
-            prra.DataType = Type.GetType("System.String");
-            prra.ColumnName = "Service Code";
-            dt.Columns.Add(prra);
+            DataColumn columna = new DataColumn();
+            columna.DataType = Type.GetType("System.String");
+            columna.ColumnName = "Grupo";
+            dt.Columns.Add(columna);
+            columna = new DataColumn();
+            columna.DataType = Type.GetType("System.String");
+            columna.ColumnName = "Service Code";
+            dt.Columns.Add(columna);
             string strQuery;
             strQuery = "select des_grupo,des_sc from tbl_pre_sc where des_grupo=@grupo and des_sc is not null";
 

@@ -76,7 +76,7 @@ namespace Terminales
             catch (Exception exception)
             {
                 xmlMensaje = xmlMensaje.Replace("\0", " 0");
-                base.Session["ERROR"] = string.Concat(new object[] { exception.InnerException ?? exception, "  Respuesta del Tandem: ", xmlMensaje });
+                base.Session["ERROR"] = (exception.InnerException ?? exception) + "  Respuesta del Tandem: " + xmlMensaje;
                 base.Response.Redirect("Error.aspx");
             }
             if (this.lblTerminalName.Text != string.Empty)

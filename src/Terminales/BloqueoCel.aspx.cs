@@ -322,11 +322,9 @@ namespace Terminales
            
            if (idNum.Length == 10)
            {
-               string aux = idNum;
-
                try
                {
-                   auxId = Int64.Parse(aux, System.Globalization.NumberStyles.None);
+                   auxId = Int64.Parse(idNum, System.Globalization.NumberStyles.None);
                }
                catch
                {

@@ -75,7 +75,7 @@ namespace Preautorizador
         protected void Button1_Click(object sender, EventArgs e)
         {
             Reglas regla = new Reglas();
-            Enviar eviar = new Enviar();
+            Enviar enviar = new Enviar();
             CatGiros Giro=new CatGiros();
             
             if (this.ddlGrupo.Text.Equals(""))
@@ -87,8 +87,8 @@ namespace Preautorizador
             else
             {
                 string mensaje = regla.ReglaAltaGiro(this.ddlGrupo.Text, this.ddlLista.Text, Session["USER"].ToString());
-                string resultado = eviar.EnviarReglaBase24(mensaje);
-                resultado = eviar.LeerRespuestaTandem(resultado);
+                string resultado = enviar.EnviarReglaBase24(mensaje);
+                resultado = enviar.LeerRespuestaTandem(resultado);
                 if(resultado.Equals("00"))
                 {
                     Giro.AltaGiro(this.ddlGrupo.Text, this.ddlLista.Text);
@@ -109,13 +109,13 @@ namespace Preautorizador
         protected void GridView1_SelectedIndexChanged(object sender, EventArgs e)
         {
             Reglas regla = new Reglas();
-            Enviar eviar = new Enviar();
+            Enviar enviar = new Enviar();
             CatGiros Giro = new CatGiros();
             this.lblResultado.Visible = false;
             this.lblValida.Visible = false;
             string mensaje = regla.ReglaBajaGiro(this.GridView1.SelectedRow.Cells[1].Text,this.GridView1.SelectedRow.Cells[2].Text,Session["USER"].ToString());
-            string resultado = eviar.EnviarReglaBase24(mensaje);
-            resultado = eviar.LeerRespuestaTandem(resultado);
+            string resultado = enviar.EnviarReglaBase24(mensaje);
+            resultado = enviar.LeerRespuestaTandem(resultado);
             if (resultado.Equals("00"))
             {
                 Giro.BajaGiro(this.GridView1.SelectedRow.Cells[1].Text,this.GridView1.SelectedRow.Cells[2].Text);

@@ -70,7 +70,7 @@ namespace Preautorizador
          
             protected void Page_Load(object sender, System.EventArgs e) {
                 try {
-                    this.lblUsuario.Text = ("Usuario:" + this.Session["USER"].ToString());
+                    this.lblUsuario.Text = "Usuario:" + this.Session["USER"].ToString();
                 } catch (Exception) {
                     this.Response.Redirect("../Default.aspx");
                 }
@@ -80,7 +80,7 @@ namespace Preautorizador
                 this.Grid1.DataSource = dt;
                 this.Grid1.DataBind();
 
-                if ((this.Page.IsPostBack == false)) {
+                if (!this.Page.IsPostBack) {
                     CatGiros cGiro = new CatGiros();
                     System.Data.DataTable dtGiro = cGiro.CargaListaGrupo();
                     this.ddlGrupoGiros.DataSource = dtGiro;
@@ -380,7 +380,7 @@ namespace Preautorizador
             private string CalcularIDRegla(string idregla)
             {
 
-                while (!(idregla.Length == 4))
+                while (idregla.Length != 4)
                 {
                     idregla = "0" + idregla;
                 }
