@@ -76,13 +76,13 @@ namespace Terminales.Catalogos
         private String CalcularFecha()
         {
             System.DateTime ahora = System.DateTime.Now;
-            String mounth = ahora.Month.ToString();
-            if (mounth.Length == 1)
-                mounth = "0" + mounth;
+            String month = ahora.Month.ToString();
+            if (month.Length == 1)
+                month = "0" + month;
             String day = ahora.Day.ToString();
             if (day.Length == 1)
                 day = "0" + day;
-            String fecha = ahora.Year.ToString() + mounth + day;
+            String fecha = ahora.Year.ToString() + month + day;
             return fecha;
         }
 
